@@ -83,7 +83,8 @@ public class GUIManager : MonoBehaviour
         }
         else if (gameManager.CurrentPhase == GameManager.Phase.WinScreen)
         {
-            GUI.Label(new Rect((Screen.width - 100) / 2, (Screen.height - 30) / 2, 200, 30), "Player " + living[0].id + " wins!");
+            for (int i = 0; i < living.Count; i++)
+                GUI.Label(new Rect((Screen.width - 100) / 2, (Screen.height - 30) / 2, 200, 30), "Player " + living[i].id + " wins!");
         }
     }
 }
