@@ -38,7 +38,7 @@ public class GameTests
         Missile missile = P(1).Incoming.Single();
         Assert.InRange(missile.timeLeft, 30f, 60f);
         Play.Run("wait 0.1");
-        Assert.InRange((missile.transform.position - new Vector3(0, 1, 0)).x, -0.1f, 0.1f);
+        Assert.InRange(missile.transform.position.x, -0.1f, 0.1f);
         Assert.InRange(missile.transform.position.y, 0.9f, 1.1f);
 
         // Halfway, the curve lifts it off the straight line between (0, 1) and (20, 5).
