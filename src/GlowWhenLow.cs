@@ -14,9 +14,11 @@ public class GlowWhenLow : MonoBehaviour {
 	private float alpha;
 	private GameManager gameManager;
 	private bool animating;
+	private float volume;
 	
 	void Start () {
 		gameManager = GameObject.Find("GameManager").GetComponent<GameManager>();
+		volume = audio.volume;
 	}
 	
 	void Update () {
@@ -31,6 +33,7 @@ public class GlowWhenLow : MonoBehaviour {
 	
 	IEnumerator Animate(){
 		alpha = 0;
+		audio.volume = volume;
 		audio.Play();
 		float animTime = Time.time;
 		while(animating){
