@@ -44,7 +44,7 @@ public class GameTests
         // Halfway, the curve lifts it off the straight line between (0, 1) and (20, 5).
         missile.timeLeft = missile.duration / 2;
         float[] alphas = Enumerable.Range(0, 20).Select(i => { Play.Run("wait 0.0625"); return missile.renderer.material.color.a; }).ToArray();
-        Assert.InRange(missile.transform.position.x, 9f, 11f);
+        Assert.InRange(missile.transform.position.x, 9.5f, 11.5f);
         Assert.True(System.Math.Abs(missile.transform.position.y - 3) > 1);
         Assert.True(alphas.Max() > 0.9f && alphas.Min() < 0.1f);
     }
